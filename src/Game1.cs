@@ -555,7 +555,7 @@ namespace BadCaterpillar
                         {
                             // Volume levels are clamped to Zero..Five by these checks. At either
                             // end, nothing happens and no click sound plays.
-                            if (currentMusic.CurrentSoundEffectVolumeLevel > Music.VolumeLevel.Zero)
+                            if (currentMusic.CurrentSoundEffectVolumeLevel > Music.VolumeLevel.Off)
                             {
                                 Program.SoundBank.PlayCue("MenuClick");
                                 Program.RumbleObject.Rumble_MenuChanged();
@@ -581,7 +581,7 @@ namespace BadCaterpillar
                     {
                         if (AllLeftButtonPressed())
                         {
-                            if (currentMusic.CurrentMusicVolumeLevel > Music.VolumeLevel.Zero)
+                            if (currentMusic.CurrentMusicVolumeLevel > Music.VolumeLevel.Off)
                             {
                                 Program.SoundBank.PlayCue("MenuClick");
                                 Program.RumbleObject.Rumble_MenuChanged();

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Input;
 #region custom usings
 using Microsoft.Xna.Framework.Storage;
 using System.Xml.Serialization;
-using Settings = BadCaterpillar.UserSettings;
 using System.Security.Cryptography;
 using Microsoft.Xna.Framework.GamerServices;
 #endregion

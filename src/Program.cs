@@ -66,6 +66,7 @@ namespace BadCaterpillar
 		{
             using (Game1 game = new Game1())
             {
+                VirtualGamePad.AttachIfAsked();
                 game.Run();
             }
 		}

@@ -360,12 +360,11 @@ namespace BadCaterpillar
         }
 
         /// <summary>
-        /// Random.Next(10, 20) returns 10 to 19, and integer division by 10 turns all of these into
-        /// 1. So each roll lasts one second.
+        /// Random.Next(10, 20) returns 10 to 19, so each roll lasts 1.0 to 1.9 seconds.
         /// </summary>
-        private int GetMoveTime()
+        private float GetMoveTime()
         {
-            return ((Program.Random.Next(10, 20) / 10) );
+            return ((Program.Random.Next(10, 20) / 10f) );
         }
 
         public Rectangle FullRectangle
@@ -504,11 +503,11 @@ namespace BadCaterpillar
 
             if (this.SpiderWebShot != null && this.SpiderWebShot.Active)
             {
-                // Position moves by minus Speed per second, so a positive Speed.Y carries the web
-                // toward smaller Y. It is switched off once fully above the top edge.
+                // Position moves by minus Speed per second, so the negative Speed.Y carries the
+                // web down. It is switched off once it leaves the field at either edge.
                 this.SpiderWebShot.Position -= Program.ElapsedTime * this.SpiderWebShot.Speed;
 
-                if (this.SpiderWebShot.Position.Y + this.SpiderWebShot.Height < 0)
+                if (this.SpiderWebShot.Position.Y + this.SpiderWebShot.Height < 0 || this.SpiderWebShot.Position.Y > Program.MaxYPosition)
                 {
                     this.SpiderWebShot.Active = false;
                 }
@@ -722,13 +721,11 @@ namespace BadCaterpillar
                             else
                             {
                                 this.moveTimer -= Program.ElapsedTime;
-                                // For the rolly polly, MoveLeft true increases X, so Draw shows
-                                // the left sprites while it moves right.
                                 if (MoveLeft)
                                 {
-                                    this.Position.X += Program.ElapsedTime * this.speed.X;
+                                    this.Position.X -= Program.ElapsedTime * this.speed.X;
 
-                                    if (this.Position.X > Program.MaxXPosition + 64)
+                                    if (this.Position.X < -64 - Width)
                                     {
                                         this.PlaySpawnSound();
                                         this.MoveLeft = false;
@@ -739,9 +736,9 @@ namespace BadCaterpillar
                                 }
                                 else
                                 {
-                                    this.Position.X -= Program.ElapsedTime * this.speed.X;
+                                    this.Position.X += Program.ElapsedTime * this.speed.X;
 
-                                    if (this.Position.X < -64 - Width)
+                                    if (this.Position.X > Program.MaxXPosition + 64)
                                     {
                                         this.PlaySpawnSound();
                                         this.MoveLeft = true;
@@ -763,8 +760,8 @@ namespace BadCaterpillar
                                     }
                                 }
 
-                                // Strictly below zero. With a one-second move time, the pause
-                                // starts just after one second of rolling.
+                                // Strictly below zero, so the pause starts just after the
+                                // roll's move time.
                                 if (this.moveTimer < 0)
                                 {
                                     this.PauseTimer = PAUSE_TIME;
@@ -1032,11 +1029,12 @@ namespace BadCaterpillar
 
         private void startParticleExplossion()
         {
-            // Bees, moths and shooter spiders have no case here, so they produce no particles.
+            // Bees and moths have no case here, so they produce no particles.
             switch (this.CurrentEnemyType)
             {
                 case EnemyType.Spider:
                 case EnemyType.FastSpider:
+                case EnemyType.ShooterSpider:
                     Program.CurrentParticleManager.StartParticles(new Vector2(this.Position.X + (this.Width / 2), this.Position.Y + (this.Height / 2)), 50, Particle.ParticleType.SpiderExplode);
                     break;
                 case EnemyType.RollyPolly:

@@ -807,6 +807,7 @@ namespace BadCaterpillar
             {
                 Program.SoundBank.PlayCue("Back");
                 Program.CurrentGameMode = GameMode.MainMenu;
+                StartTitleMusic();
             }
 
             // The purchase dialog only opens while the game is in trial mode.

@@ -530,7 +530,7 @@ namespace BadCaterpillar
             {
                 block1 = block1_1;
                 block2 = block1_2;
-                block3 = block4_3;
+                block3 = block1_3;
                 BlockHealth2 = Particle.ParticleType.BlockExplodeGreen;
                 BlockHealth1 = Particle.ParticleType.BlockExplodeYellow;
                 BlockHealth0 = Particle.ParticleType.BlockExplodeGray;
@@ -1824,7 +1824,7 @@ namespace BadCaterpillar
                 int startX = Program.Random.Next(3, Program.MaxXPosition / 16 - 3);
                 int stackCount = 0;
                 // The first chain takes its column directly. A later chain redraws its column
-                // until at least one existing piece sits in a different column.
+                // until no existing piece sits in that column.
                 if (CaterpillarPieces.Count > 0)
                 {
                     while (!verify)
@@ -1837,11 +1837,12 @@ namespace BadCaterpillar
                             stackCount = Program.Random.Next(0, 10);
                         }
                         int currentPositionX = startX * 16;
+                        verify = true;
                         for (int l = 0; l < CaterpillarPieces.Count; l++)
                         {
-                            if (CaterpillarPieces[l].Position.X != currentPositionX)
+                            if (CaterpillarPieces[l].Position.X == currentPositionX)
                             {
-                                verify = true;
+                                verify = false;
                                 break;
                             }
                         }
@@ -3337,12 +3338,12 @@ namespace BadCaterpillar
                             // four updates.
                             CaterpillarPieces[i].Position.X -= MOVE_DISTANCE;
 
-                            // On reaching the left edge the piece always turns right. If the cell
-                            // below overlaps its own full rectangle it stays horizontal. Otherwise
-                            // it starts a one-row vertical move. The X position is not clamped on
-                            // this side.
+                            // On reaching the left edge the piece is clamped to 0 and always
+                            // turns right. If the cell below overlaps its own full rectangle it
+                            // stays horizontal. Otherwise it starts a one-row vertical move.
                             if (CaterpillarPieces[i].Position.X < 0)
                             {
+                                CaterpillarPieces[i].Position.X = 0;
                                 // Left side of the screen, test if any other piece is blocking.
                                 Rectangle lowRectangle = new Rectangle((int)CaterpillarPieces[i].Position.X, (int)CaterpillarPieces[i].Position.Y + 16, 16, 16);
                                 Rectangle fullRectangle = CaterpillarPieces[i].FullRectangle;

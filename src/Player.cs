@@ -182,8 +182,8 @@ namespace BadCaterpillar
             Height = player.Height;
 
             // Start spot depends on the ship's texture width, e.g. a 32 px wide ship starts at x =
-            // 176, y = 448.
-            initialPosition = new Vector2(160 + (Width / 2), 448);
+            // 144, y = 448, centred on the 320-wide field.
+            initialPosition = new Vector2(160 - (Width / 2), 448);
             movementSpeed = initialMovementSpeed;
         }
 
@@ -362,6 +362,7 @@ namespace BadCaterpillar
                         if (pr.Intersects(cp.CollissionRectangle))
                         {
                             Killed();
+                            return;
                         }
                     }
                 }
@@ -377,6 +378,7 @@ namespace BadCaterpillar
                             if (pr.Intersects(e.CollissionRectangle))
                             {
                                 Killed();
+                                return;
                             }
                             else if (e.SpiderWebShot != null)
                             {
@@ -386,6 +388,7 @@ namespace BadCaterpillar
                                     {
                                         e.SpiderWebShot.Hit();
                                         Killed();
+                                        return;
                                     }
                                 }
                             }
@@ -569,8 +572,8 @@ namespace BadCaterpillar
                         {
                             if (b.Health > 0)
                             {
-                                // Block box starts 1 px further left and is 2 px narrower.
-                                Rectangle br = new Rectangle((int)b.Position.X - 1, (int)b.Position.Y, b.Width - 2, b.Height);
+                                // Block box is inset 1 px on the left and right.
+                                Rectangle br = new Rectangle((int)b.Position.X + 1, (int)b.Position.Y, b.Width - 2, b.Height);
                                 if (sr.Intersects(br))
                                 {
                                     s.Hit();

@@ -36,8 +36,8 @@ namespace BadCaterpillar
             Height = 0;
             if (CurrentShotType == ShotType.SpiderWeb)
             {
-                // Web shots start moving upward, since screen Y grows downward in XNA. All other
-                // shots start at zero speed.
+                // Web shots fall: position moves by minus speed, and screen Y grows downward in
+                // XNA. All other shots start at zero speed.
                 Speed.Y = -350f;
             }
         }

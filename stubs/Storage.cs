@@ -24,7 +24,11 @@ namespace Microsoft.Xna.Framework.Storage
             public bool IsCompleted { get { return true; } }
         }
 
-        public bool IsConnected { get { return true; } }
+        /// <summary>The device's root: the local application data folder when it was chosen.</summary>
+        private readonly string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+
+        /// <summary>False once the device's folder is gone, as a removed drive would be.</summary>
+        public bool IsConnected { get { return Directory.Exists(root); } }
 
         public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
         {
@@ -43,7 +47,7 @@ namespace Microsoft.Xna.Framework.Storage
 
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
         {
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SavedGames", displayName);
+            string folder = Path.Combine(root, "SavedGames", displayName);
             IAsyncResult result = new CompletedResult(state, new StorageContainer(folder));
             if (callback != null)
             {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -28,10 +30,11 @@ namespace BadCaterpillar.Tests
 
         private readonly List<Func<bool>> steps = new List<Func<bool>>();
         public readonly string SaveFolder;
+        public Game1 Game;
 
-        public GameScript(string saveFolder = null)
+        public GameScript()
         {
-            SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "bc-tests-" + Guid.NewGuid().ToString("N"));
+            SaveFolder = Environment.GetEnvironmentVariable(ChildSaveFolder) ?? Path.Combine(Path.GetTempPath(), "bc-tests-" + Guid.NewGuid().ToString("N"));
         }
 
         public string SavedFile(string name)
@@ -98,12 +101,75 @@ namespace BadCaterpillar.Tests
                 .Until(() => Program.CurrentLevel.CurrentLevelState == Level.LevelState.Normal);
         }
 
-        /// <summary>Plays every step and returns once the game has exited.</summary>
-        public void Run()
+        /// <summary>
+        /// Plays every step and returns once the game has exited. MonoGame's audio and GL contexts
+        /// do not survive a second Game in one process, so the test that calls this runs again in a
+        /// process of its own (see Main), with this script's save folder, and that one plays it.
+        /// </summary>
+        public void Run(bool expectExit = false)
+        {
+            if (Environment.GetEnvironmentVariable(ChildSaveFolder) == null)
+            {
+                RunTestInChild();
+                return;
+            }
+            if (PlayGame() == expectExit)
+            {
+                throw new Xunit.Sdk.XunitException(expectExit ? "The game did not exit by itself." : "The game exited before the script ended.");
+            }
+        }
+
+        private const string ChildSaveFolder = "BC_TEST_SAVE_FOLDER";
+
+        private void RunTestInChild()
+        {
+            MethodBase test = new StackTrace().GetFrames().Select(frame => frame.GetMethod())
+                .First(method => method.GetCustomAttribute<FactAttribute>() != null);
+            ProcessStartInfo start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.ArgumentList.Add(typeof(GameScript).Assembly.Location);
+            start.ArgumentList.Add(test.DeclaringType.FullName);
+            start.ArgumentList.Add(test.Name);
+            start.Environment[ChildSaveFolder] = SaveFolder;
+            using (Process child = Process.Start(start))
+            {
+                System.Threading.Tasks.Task<string> error = child.StandardError.ReadToEndAsync();
+                string output = child.StandardOutput.ReadToEnd();
+                child.WaitForExit();
+                if (child.ExitCode != 0)
+                {
+                    throw new Xunit.Sdk.XunitException(test.Name + " failed in its game process:\n" + output + error.Result);
+                }
+            }
+        }
+
+        /// <summary>Runs one test in this process, as the parent test asked: type and method name.</summary>
+        public static int Main(string[] args)
+        {
+            try
+            {
+                Type type = typeof(GameScript).Assembly.GetType(args[0]);
+                type.GetMethod(args[1]).Invoke(Activator.CreateInstance(type), null);
+                return 0;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine(e.InnerException);
+                return 1;
+            }
+        }
+
+        /// <summary>True when every step ran, false when the game exited first.</summary>
+        private bool PlayGame()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
+            Program.Device = null;
             using (Game1 game = new Game1())
             {
+                Game = game;
                 keyboard.Clear();
                 VirtualGamePad.AttachIfAsked();
                 Driver driver = new Driver(game, steps);
@@ -114,7 +180,21 @@ namespace BadCaterpillar.Tests
                 {
                     throw new Xunit.Sdk.XunitException(driver.Failure);
                 }
+                return driver.Finished;
             }
+        }
+
+        /// <summary>Runs the body on the game's first frame, with everything Initialize loads.</summary>
+        public static void InGame(Action<Game1> body)
+        {
+            GameScript script = new GameScript();
+            script.Do(() => body(script.Game)).Run();
+        }
+
+        /// <summary>Starts level 1 the way the quote screen's countdown does.</summary>
+        public static void StartGame(Game1 game)
+        {
+            Private.Call(game, "StartGame");
         }
 
         /// <summary>Runs the game as a paid, full version with a gamer signed in on pad one.</summary>
@@ -149,6 +229,7 @@ namespace BadCaterpillar.Tests
             private int step;
             private int frames;
             public string Failure;
+            public bool Finished { get { return step >= steps.Count; } }
 
             public Driver(Game game, List<Func<bool>> steps) : base(game)
             {
@@ -177,6 +258,27 @@ namespace BadCaterpillar.Tests
                     Game.Exit();
                 }
             }
+        }
+    }
+
+    /// <summary>Reads and calls the members that the game keeps to itself.</summary>
+    public static class Private
+    {
+        private const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static T Get<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, All).GetValue(target);
+        }
+
+        public static T Get<T>(Type type, string name)
+        {
+            return (T)type.GetField(name, All).GetValue(null);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, All).Invoke(target, args);
         }
     }
 }

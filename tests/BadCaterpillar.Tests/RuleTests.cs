@@ -384,17 +384,14 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Player_TwoPiecesTouchingTheShipInOneFrameCostOneLife()
+        public void Player_APieceAndASpiderTouchingTheShipInOneFrameCostOneLife()
         {
             GameScript.InGame(game =>
             {
                 Level level = StartLevelOne(game);
                 Player player = Program.CurrentPlayer;
-                level.CaterpillarPieces = new List<CaterpillarPiece>
-                {
-                    new CaterpillarPiece { Position = player.Position },
-                    new CaterpillarPiece { Position = player.Position + new Vector2(8, 8) },
-                };
+                level.CaterpillarPieces = new List<CaterpillarPiece> { new CaterpillarPiece { Position = player.Position } };
+                level.Enemies.Insert(0, new Enemy(Enemy.EnemyType.Spider, player.Position, game.Content));
                 player.Update();
                 Assert.Equal(2, player.Lives);
                 Assert.Equal(1, level.Deaths);

@@ -553,7 +553,7 @@ namespace BadCaterpillar
 
                         if (AllLeftButtonPressed())
                         {
-                            // Volume levels are clamped to Zero..Five by these checks. At either
+                            // Volume levels are clamped to Off..Five by these checks. At either
                             // end, nothing happens and no click sound plays.
                             if (currentMusic.CurrentSoundEffectVolumeLevel > Music.VolumeLevel.Off)
                             {

@@ -351,7 +351,7 @@ namespace BadCaterpillar.Tests
             });
         }
 
-        // The ship, jobs 3, 8 and 10.
+        // The ship, jobs 8 and 10.
         [Fact]
         public void Player_DeathCostsALifeRefreshesBlocksRespawnsCentredAndTheLastLifeEndsTheGame()
         {

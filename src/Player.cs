@@ -637,8 +637,8 @@ namespace BadCaterpillar
                                     {
                                         s.Hit();
                                         // An unpaused RollyPolly takes no damage and only plays a
-                                        // cue, unless the player has the rail weapon.
-                                        if (!RailShot && e.CurrentEnemyType == Enemy.EnemyType.RollyPolly && e.PauseTimer <= 0)
+                                        // cue, unless the shot is a rail shot.
+                                        if (s.CurrentShotType != Shot.ShotType.Rail && e.CurrentEnemyType == Enemy.EnemyType.RollyPolly && e.PauseTimer <= 0)
                                         {
                                             Program.SoundBank.PlayCue("RollyHit");
                                             break;

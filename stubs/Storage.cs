@@ -18,6 +18,18 @@ namespace Microsoft.Xna.Framework.Storage
             }
 
             public object Value;
+
+            /// <summary>Hands the finished result to the callback, if any, and returns it.</summary>
+            public static IAsyncResult Finish(AsyncCallback callback, object state, object value)
+            {
+                IAsyncResult result = new CompletedResult(state, value);
+                if (callback != null)
+                {
+                    callback(result);
+                }
+                return result;
+            }
+
             public object AsyncState { get; }
             public WaitHandle AsyncWaitHandle { get; } = new ManualResetEvent(true);
             public bool CompletedSynchronously { get { return true; } }
@@ -32,12 +44,7 @@ namespace Microsoft.Xna.Framework.Storage
 
         public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
         {
-            IAsyncResult result = new CompletedResult(state, new StorageDevice());
-            if (callback != null)
-            {
-                callback(result);
-            }
-            return result;
+            return CompletedResult.Finish(callback, state, new StorageDevice());
         }
 
         public static StorageDevice EndShowSelector(IAsyncResult result)
@@ -48,12 +55,7 @@ namespace Microsoft.Xna.Framework.Storage
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
         {
             string folder = Path.Combine(root, "SavedGames", displayName);
-            IAsyncResult result = new CompletedResult(state, new StorageContainer(folder));
-            if (callback != null)
-            {
-                callback(result);
-            }
-            return result;
+            return CompletedResult.Finish(callback, state, new StorageContainer(folder));
         }
 
         public StorageContainer EndOpenContainer(IAsyncResult result)

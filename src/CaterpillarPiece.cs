@@ -32,7 +32,7 @@ namespace BadCaterpillar
         public bool Reverse;
         public Vector2 InitialPosition;
         public bool InitialHasItem;
-        public bool InitialMoveLfe;
+        public bool InitialMoveLeft;
         public bool WaitingRespawn;
 
         public Rectangle FullRectangle
@@ -274,7 +274,7 @@ namespace BadCaterpillar
             Position = InitialPosition;
             // These overwrite the defaults set just above, so the initial values take precedence.
             HasItem = InitialHasItem;
-            MoveLeft = InitialMoveLfe;
+            MoveLeft = InitialMoveLeft;
 
             // wait to respawn
             WaitingRespawn = true;

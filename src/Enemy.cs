@@ -656,8 +656,8 @@ namespace BadCaterpillar
                                             // on the player's X.
                                             float yDistance = this.Position.Y - Program.CurrentPlayer.Position.Y;
                                             float time = yDistance / this.SpiderWebShot.Speed.Y;
-                                            float yDiff = this.Position.X - Program.CurrentPlayer.Position.X;
-                                            this.SpiderWebShot.Speed.X = yDiff / time;
+                                            float xDistance = this.Position.X - Program.CurrentPlayer.Position.X;
+                                            this.SpiderWebShot.Speed.X = xDistance / time;
                                             this.SpiderWebShot.Active = true;
                                             // The web starts at the spider's top-left corner. This
                                             // overwrites a web still in flight.
@@ -1081,17 +1081,17 @@ namespace BadCaterpillar
         }
 
         /// <summary>
-        /// The loop repeats while the flag is true, which here means another live, active enemy
+        /// The loop repeats while positionTaken is true, that is while another live, active enemy
         /// lies within 32 px of the chosen X. Exiting requires a spot clear of all of them.
         /// </summary>
         public static float GetRandomTopXPosition()
         {
-            bool isValidPosition = true;
+            bool positionTaken = true;
             float XPosition = 0;
 
-            while (isValidPosition)
+            while (positionTaken)
             {
-                isValidPosition = false;
+                positionTaken = false;
 
                 // The upper bound is exclusive, so X lies from 0 to MaxXPosition - 17.
                 XPosition = Program.Random.Next(0, Program.MaxXPosition - 16);
@@ -1102,7 +1102,7 @@ namespace BadCaterpillar
                     {
                         if (enemy.Position.X > XPosition - 32 && enemy.Position.X < XPosition + 32)
                         {
-                            isValidPosition = true;
+                            positionTaken = true;
                             break;
                         }
                     }

@@ -2065,20 +2065,20 @@ namespace BadCaterpillar
         {
             // Next(0, 4) returns 0..3. Value 0 falls to the final else, so each ship's four quotes
             // are equally likely.
-            int randomQuoteCount = Program.Random.Next(0, 4);
+            int randomQuote = Program.Random.Next(0, 4);
             switch (Program.CurrentPlayer.SelectedShip)
             {
                 case 1:
                     {
-                        if (randomQuoteCount == 1)
+                        if (randomQuote == 1)
                         {
                             playerQuote = "It's time to light the" + System.Environment.NewLine + "tires and kick the fires!";
                         }
-                        else if (randomQuoteCount == 2)
+                        else if (randomQuote == 2)
                         {
                             playerQuote = "Looking for a hero?" + System.Environment.NewLine + "My schedule's wide open!";
                         }
-                        else if (randomQuoteCount == 3)
+                        else if (randomQuote == 3)
                         {
                             playerQuote = "Do you like your bugs" + System.Environment.NewLine + "regular or extra crispy?";
                         }
@@ -2090,15 +2090,15 @@ namespace BadCaterpillar
                     }
                 case 2:
                     {
-                        if (randomQuoteCount == 1)
+                        if (randomQuote == 1)
                         {
                             playerQuote = "Killing all these bugs " + System.Environment.NewLine + "is making me hungry!";
                         }
-                        else if (randomQuoteCount == 2)
+                        else if (randomQuote == 2)
                         {
                             playerQuote = "Did someone say" + System.Environment.NewLine + "ham sandwich?!?";
                         }
-                        else if (randomQuoteCount == 3)
+                        else if (randomQuote == 3)
                         {
                             playerQuote = "Where's the cup holder" + System.Environment.NewLine + "in this thing?!?";
                         }
@@ -2110,15 +2110,15 @@ namespace BadCaterpillar
                     }
                 case 3:
                     {
-                        if (randomQuoteCount == 1)
+                        if (randomQuote == 1)
                         {
                             playerQuote = "For each bug that attacks" + System.Environment.NewLine + "me, I shall kill you!";
                         }
-                        else if (randomQuoteCount == 2)
+                        else if (randomQuote == 2)
                         {
                             playerQuote = "I'll see you in hell." + System.Environment.NewLine + "And your little dog too.";
                         }
-                        else if (randomQuoteCount == 3)
+                        else if (randomQuote == 3)
                         {
                             playerQuote = "You've got the right" + System.Environment.NewLine + "to be dead!";
                         }
@@ -2130,15 +2130,15 @@ namespace BadCaterpillar
                     }
                 case 4:
                     {
-                        if (randomQuoteCount == 1)
+                        if (randomQuote == 1)
                         {
                             playerQuote = "Does this space-suit" + System.Environment.NewLine + "make me look fat?";
                         }
-                        else if (randomQuoteCount == 2)
+                        else if (randomQuote == 2)
                         {
                             playerQuote = "Where's an exterminator" + System.Environment.NewLine + "when you need one?!?";
                         }
-                        else if (randomQuoteCount == 3)
+                        else if (randomQuote == 3)
                         {
                             playerQuote = "Where's the Oprah special" + System.Environment.NewLine + "on giant killer space bugs?";
                         }

@@ -97,16 +97,16 @@ namespace BadCaterpillar
                         // exactly the current list.
                         using (Stream stream = container.OpenFile(filename, FileMode.Create))
                         {
-                            string decodedScores = string.Empty;
+                            string encodedScores = string.Empty;
                             foreach (HighScore score in Items)
                             {
                                 // One encoded entry per line, which is the format LoadHighScore
                                 // reads back line by line.
-                                decodedScores += score.Encode() + Environment.NewLine;
+                                encodedScores += score.Encode() + Environment.NewLine;
                             }
                             using (StreamWriter writer = new StreamWriter(stream))
                             {
-                                writer.Write(decodedScores);
+                                writer.Write(encodedScores);
                             }
                         }
                     }
@@ -276,7 +276,7 @@ namespace BadCaterpillar
 
                         using (Stream stream = container.OpenFile(filename, FileMode.Open))
                         {
-                            string tempReader = string.Empty;
+                            string line = string.Empty;
 
                             StreamReader reader = new StreamReader(stream);
                             // Clearing before reading makes the file replace the in-memory list
@@ -284,12 +284,12 @@ namespace BadCaterpillar
                             Items.Clear();
                             // ReadLine returns null at end of stream, which ends the loop. Blank
                             // lines, such as a trailing newline, are skipped.
-                            while((tempReader = reader.ReadLine()) != null)
+                            while((line = reader.ReadLine()) != null)
                             {
-                                if (!string.IsNullOrEmpty(tempReader))
+                                if (!string.IsNullOrEmpty(line))
                                 {
                                     HighScore highScore = new HighScore();
-                                    highScore.Decode(tempReader);
+                                    highScore.Decode(line);
                                     Items.Add(highScore);
                                 }
                             }

@@ -1818,7 +1818,7 @@ namespace BadCaterpillar
 
             for (int j = 0; j < caterpillarCount; j++)
             {
-                bool verify = false;
+                bool columnFree = false;
                 // The column is drawn from 3 to MaxXPosition/16 - 4, which keeps chains at least
                 // three cells away from either edge.
                 int startX = Program.Random.Next(3, Program.MaxXPosition / 16 - 3);
@@ -1827,7 +1827,7 @@ namespace BadCaterpillar
                 // until no existing piece sits in that column.
                 if (CaterpillarPieces.Count > 0)
                 {
-                    while (!verify)
+                    while (!columnFree)
                     {
                         startX = Program.Random.Next(3, Program.MaxXPosition / 16 - 3);
                         if (j > 0)
@@ -1837,12 +1837,12 @@ namespace BadCaterpillar
                             stackCount = Program.Random.Next(0, 10);
                         }
                         int currentPositionX = startX * 16;
-                        verify = true;
+                        columnFree = true;
                         for (int l = 0; l < CaterpillarPieces.Count; l++)
                         {
                             if (CaterpillarPieces[l].Position.X == currentPositionX)
                             {
-                                verify = false;
+                                columnFree = false;
                                 break;
                             }
                         }
@@ -1868,7 +1868,7 @@ namespace BadCaterpillar
                     // The starting position, direction and item flag are stored separately from
                     // the live values, so the piece's starting state survives as it moves.
                     p.InitialPosition = p.Position;
-                    p.InitialMoveLfe = p.MoveLeft;
+                    p.InitialMoveLeft = p.MoveLeft;
                     p.InitialHasItem = p.HasItem;
 
                     CaterpillarPieces.Add(p);                 

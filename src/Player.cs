@@ -510,16 +510,16 @@ namespace BadCaterpillar
                 }
                 else
                 {
-                    String n = "*Guest*";
+                    String name = "*Guest*";
                     // The indexer gives null when no gamer is signed in at that index, and the
                     // score is then saved as *Guest*.
                     SignedInGamer LastSignedInGamer = Gamer.SignedInGamers[Program.LastPlayerIndex];
                     if (LastSignedInGamer != null)
-                        n = LastSignedInGamer.Gamertag;
+                        name = LastSignedInGamer.Gamertag;
 
                     HighScore NewScore = new HighScore();
                     NewScore.Levels = Program.CurrentLevel.LevelNumber;
-                    NewScore.Name = n;
+                    NewScore.Name = name;
                     NewScore.Score = Program.CurrentPlayer.Score;
                     NewScore.ScoreDate = DateTime.Now;
 
@@ -596,31 +596,31 @@ namespace BadCaterpillar
                         // active.
                         if (s.Active) //collide with caterpillar
                         {
-                            foreach (CaterpillarPiece cte in Program.CurrentLevel.CaterpillarPieces)
+                            foreach (CaterpillarPiece piece in Program.CurrentLevel.CaterpillarPieces)
                             {
-                                if (cte.Health > 0)
+                                if (piece.Health > 0)
                                 {
-                                    if (sr.Intersects(cte.FullRectangle))
+                                    if (sr.Intersects(piece.FullRectangle))
                                     {
                                         s.Hit();
                                         if (s.CurrentShotType == Shot.ShotType.Rail)
                                         {
                                             // Rail shots take 5 health per hit; every other shot
                                             // takes 1.
-                                            cte.Health = cte.Health - 5;
+                                            piece.Health = piece.Health - 5;
                                         }
                                         else
                                         {
-                                            cte.Health--;
+                                            piece.Health--;
                                         }
-                                        if (cte.Health > 0)
+                                        if (piece.Health > 0)
                                         {
-                                            cte.Hit(true);
+                                            piece.Hit(true);
                                             break;
                                         }
                                         else
                                         {
-                                            cte.Killed(true);
+                                            piece.Killed(true);
                                             break;
                                         }
                                     }
@@ -859,32 +859,32 @@ namespace BadCaterpillar
         {
             // Each value is 0 to 1. The stick gives a partial amount, so movement scales with how
             // far it is pushed.
-            float x = ButtonRightHeld();
-            float xx = ButtonLeftHeld();
-            float y = ButtonUpHeld();
-            float yy = ButtonDownHeld();
+            float right = ButtonRightHeld();
+            float left = ButtonLeftHeld();
+            float up = ButtonUpHeld();
+            float down = ButtonDownHeld();
 
             moveRight = false;
             moveLeft = false;
             // Right wins when right and left are both held, and up wins over down.
-            if (x > 0)
+            if (right > 0)
             {
                 moveRight = true;
-                Position.X = Position.X + (x * Program.ElapsedTime * movementSpeed);
+                Position.X = Position.X + (right * Program.ElapsedTime * movementSpeed);
             }
-            else if (xx > 0)
+            else if (left > 0)
             {
                 moveLeft = true;
-                Position.X = Position.X - (xx * Program.ElapsedTime * movementSpeed);
+                Position.X = Position.X - (left * Program.ElapsedTime * movementSpeed);
             }
 
-            if (y > 0)
+            if (up > 0)
             {
-                Position.Y = Position.Y - (y * Program.ElapsedTime * movementSpeed);
+                Position.Y = Position.Y - (up * Program.ElapsedTime * movementSpeed);
             }
-            else if (yy > 0)
+            else if (down > 0)
             {
-                Position.Y = Position.Y + (yy * Program.ElapsedTime * movementSpeed);
+                Position.Y = Position.Y + (down * Program.ElapsedTime * movementSpeed);
             }
 
             // Clamping clears the tilt flag so the ship is drawn level against a side wall.

@@ -364,7 +364,7 @@ namespace BadCaterpillar
         /// </summary>
         private float GetMoveTime()
         {
-            return ((Program.Random.Next(10, 20) / 10f) );
+            return Program.Random.Next(10, 20) / 10f;
         }
 
         public Rectangle FullRectangle
@@ -1004,8 +1004,8 @@ namespace BadCaterpillar
 
             // Centring example: text measuring 40x20 at position (100, 50) is drawn at (80, 40).
             Vector2 stringLength = Program.ItemDisplayText.MeasureString(this.DisplayText);
-            float collectedX = this.Position.X - (float)(stringLength.X / 2);
-            float collectedY = this.Position.Y - (float)(stringLength.Y / 2);
+            float collectedX = this.Position.X - stringLength.X / 2;
+            float collectedY = this.Position.Y - stringLength.Y / 2;
             this.displayTextPosition = new Vector2(collectedX, collectedY);
             Program.CurrentLevel.EnemiesKilled++;
         }
@@ -1072,7 +1072,7 @@ namespace BadCaterpillar
             if (this.CurrentEnemyType == EnemyType.Bee)
             {
                 //bees will always just fall from the top
-                this.Position = new Vector2(GetRandomTopXPosition(), (-1 * 64));
+                this.Position = new Vector2(GetRandomTopXPosition(), -64);
             }
             else
             {

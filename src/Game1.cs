@@ -1486,8 +1486,6 @@ namespace BadCaterpillar
             gameTexture = renderTarget;
             GraphicsDevice.Clear(Color.Black);
 
-            gameTexture = renderTarget;
-
             Program.SpriteBatch.Begin();
             GraphicsDevice.Clear(Color.Black);
 
@@ -1526,8 +1524,6 @@ namespace BadCaterpillar
             gameTexture = renderTarget;
             GraphicsDevice.Clear(Color.Black);
 
-            gameTexture = renderTarget;
-
             Program.SpriteBatch.Begin();
             GraphicsDevice.Clear(Color.Black);
 
@@ -1558,8 +1554,8 @@ namespace BadCaterpillar
                                            pressStart.Height);
             // Half the scaled size is subtracted so the pulsing image stays centred on (640, 555)
             // while it grows and shrinks.
-            int xStartOffset = Convert.ToInt32((startButtonScale * (float)pressStart.Width) / 2.0f);
-            int yStartOffset = Convert.ToInt32((startButtonScale * (float)pressStart.Height) / 2.0f);
+            int xStartOffset = Convert.ToInt32((startButtonScale * pressStart.Width) / 2.0f);
+            int yStartOffset = Convert.ToInt32((startButtonScale * pressStart.Height) / 2.0f);
             Program.SpriteBatch.Draw(pressStart,
                              new Vector2(640 - xStartOffset, 555 - yStartOffset),
                              pressStartRectangle,

@@ -54,7 +54,7 @@ namespace BadCaterpillar
                 Program.SpriteBatch.DrawString(Program.InGameUI, pointsString, new Vector2(450, 280 + top * 30), Color.Yellow);
                 StringBuilder levelsString = new StringBuilder();
                 // Levels are padded to 3 digits, so 7 becomes "007".
-                levelsString.Append(Convert.ToInt32(this[scoreIndex].Levels).ToString());
+                levelsString.Append(this[scoreIndex].Levels.ToString());
                 while (levelsString.Length < 3)
                 {
                     levelsString.Insert(0, "0");

@@ -251,8 +251,8 @@ namespace BadCaterpillar
                             // Centres the label on the item's top-left position using the measured
                             // text size, e.g. text 40 wide is drawn starting 20 pixels to the
                             // left.
-                            float x = Position.X - ((float)dimensions.X / 2.0f);
-                            float y = Position.Y - ((float)dimensions.Y / 2.0f);
+                            float x = Position.X - (dimensions.X / 2.0f);
+                            float y = Position.Y - (dimensions.Y / 2.0f);
 
                             displayTextPosition = new Vector2(x,y);
                         }

@@ -38,7 +38,6 @@ namespace BadCaterpillar {
         }
 
         public void Rumble_Killed() {
-            var pilas = Program.LastPlayerIndex;
             // A new pulse replaces the remaining time rather than adding to it. For example, dying
             // 0.1 s into a 0.25 s item pulse gives a full 1.0 s.
             rumbleTimer = 1.0f;
@@ -47,14 +46,12 @@ namespace BadCaterpillar {
         }
 
         public void Rumble_MenuChanged() {
-            var pilas = Program.LastPlayerIndex;
             rumbleTimer = 0.2f;
             enableRumble = true;
             GamePad.SetVibration(Program.LastPlayerIndex, .1f, .1f);
         }
 
         public void Rumble_Item() {
-            var pilas = Program.LastPlayerIndex;
             rumbleTimer = 0.25f;
             enableRumble = true;
             GamePad.SetVibration(Program.LastPlayerIndex, .5f, .5f);

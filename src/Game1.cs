@@ -701,7 +701,7 @@ namespace BadCaterpillar
                                 string rumbleRaw = textReader.ReadLine();
                                 
                                 // Convert.ToInt32 of a null string gives 0, so a file cut short
-                                // sets the missing values to level Zero or rumble off.
+                                // sets the missing values to level Off or rumble off.
                                 currentMusic.CurrentSoundEffectVolumeLevel = (Music.VolumeLevel)Convert.ToInt32(soundEffectRaw);
                                 currentMusic.CurrentMusicVolumeLevel = (Music.VolumeLevel)Convert.ToInt32(musicRaw);
                                 Program.EnableRumble = Convert.ToBoolean(Convert.ToInt32(rumbleRaw));
@@ -1239,7 +1239,7 @@ namespace BadCaterpillar
             {
                 // The cabinet halves slide apart first. Gameplay and the controller check only
                 // start once half 1 is at X = -200 or further.
-                if (cabinetBackground1Position.X <= -200.0f)
+                if (cabinetBackground1Position.X <= -CABINET_END_POSITION)
                 {
                     // Pauses the game if the controlling pad is lost. The same frame's player and
                     // level update still runs after this.

@@ -453,11 +453,11 @@ namespace BadCaterpillar
                 }
                 Program.CurrentLevel.EnemiesKilled = Program.CurrentLevel.EnemiesKilled - deadPieces;
 
-                // The last six entries of Enemies are held inactive for 30 and put back at their
-                // starting positions.
+                // The last six entries of Enemies are held inactive for TOO_SLOW_TIME and put back
+                // at their starting positions.
                 for (int i = Program.CurrentLevel.Enemies.Count - 6; i < Program.CurrentLevel.Enemies.Count; i++)
                 {
-                    Program.CurrentLevel.Enemies[i].InactiveTimer = 30;
+                    Program.CurrentLevel.Enemies[i].InactiveTimer = Level.TOO_SLOW_TIME;
                     Program.CurrentLevel.Enemies[i].Position = Program.CurrentLevel.Enemies[i].InitialPosition;
                 }
 
@@ -471,7 +471,7 @@ namespace BadCaterpillar
                 Program.SoundBank.PlayCue("GameOver");
                 Program.CurrentLevel.CurrentLevelState = Level.LevelState.GameOver;
                 Program.CurrentGameOverOption = Game1.GameOverOption.NewGame;
-                Program.CurrentLevel.GameOverTimer = 2f;
+                Program.CurrentLevel.GameOverTimer = Level.GAME_OVER_TIME;
 
                 // Per-level counts are added to the totals only here, on game over.
                 Program.CurrentLevel.SetRank();

@@ -27,7 +27,7 @@ namespace BadCaterpillar
 
             // Centres on x = 160, half of SCREEN_WIDTH. Text 100 pixels wide is drawn from x =
             // 110. Text wider than 320 gets a negative x.
-            int x = 160 - (int)size.X / 2;
+            int x = SCREEN_WIDTH / 2 - (int)size.X / 2;
             Program.SpriteBatch.DrawString(spriteFont, myText, new Vector2(x, yPosition), drawColor);
         }
 
@@ -35,7 +35,7 @@ namespace BadCaterpillar
         {
             Vector2 size = spriteFont.MeasureString(myText);
 
-            int x = 160 - (int)size.X / 2;
+            int x = SCREEN_WIDTH / 2 - (int)size.X / 2;
             Program.SpriteBatch.DrawString(spriteFont, myText, new Vector2(x + 2, yPosition + 2), shadowColor);
             Program.SpriteBatch.DrawString(spriteFont, myText, new Vector2(x, yPosition), drawColor);
         }

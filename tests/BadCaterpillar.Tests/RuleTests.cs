@@ -13,7 +13,7 @@ using Xunit;
 
 namespace BadCaterpillar.Tests
 {
-    /// <summary>The rules the jobs rest on: saves, menus, trial gates, scoring and play.</summary>
+    /// <summary>The rules that play rests on: saves, menus, trial gates, scoring and play.</summary>
     [Collection("Game1")]
     public class RuleTests
     {
@@ -26,7 +26,7 @@ namespace BadCaterpillar.Tests
             return Program.CurrentLevel;
         }
 
-        // Options, job 4: the next start reads the file back, and a file cut short zeroes the rest.
+        // Options: the next start reads the file back, and a file cut short zeroes the rest.
         [Fact]
         public void Options_ASavedFileIsReadBackAtTheNextStart()
         {
@@ -36,9 +36,9 @@ namespace BadCaterpillar.Tests
             script.ToMainMenu()
                 .Do(() =>
                 {
-                    Assert.Equal(Music.VolumeLevel.Four, JobTests.MusicOf(script.Game).CurrentSoundEffectVolumeLevel);
+                    Assert.Equal(Music.VolumeLevel.Four, PlayTests.MusicOf(script.Game).CurrentSoundEffectVolumeLevel);
                     Assert.Equal(0.1f, MediaPlayer.Volume);
-                    Assert.Equal(1.5f, JobTests.DefaultCategoryVolume(script.Game));
+                    Assert.Equal(1.5f, PlayTests.DefaultCategoryVolume(script.Game));
                     Assert.False(Program.EnableRumble);
                 })
                 .Run();
@@ -53,14 +53,14 @@ namespace BadCaterpillar.Tests
             script.ToMainMenu()
                 .Do(() =>
                 {
-                    Assert.Equal(Music.VolumeLevel.Four, JobTests.MusicOf(script.Game).CurrentSoundEffectVolumeLevel);
-                    Assert.Equal(Music.VolumeLevel.Off, JobTests.MusicOf(script.Game).CurrentMusicVolumeLevel);
+                    Assert.Equal(Music.VolumeLevel.Four, PlayTests.MusicOf(script.Game).CurrentSoundEffectVolumeLevel);
+                    Assert.Equal(Music.VolumeLevel.Off, PlayTests.MusicOf(script.Game).CurrentMusicVolumeLevel);
                     Assert.False(Program.EnableRumble);
                 })
                 .Run();
         }
 
-        // High scores, jobs 5 and 10.
+        // High scores.
         [Fact]
         public void HighScores_SaveSortsBestFirstKeepsTenAndLoadReadsEveryFieldBack()
         {
@@ -138,7 +138,7 @@ namespace BadCaterpillar.Tests
                 .Run());
         }
 
-        // Menus, jobs 3, 4, 9 and 10: every menu wraps both ways.
+        // Menus: every menu wraps both ways.
         [Fact]
         public void Menus_OptionsPauseAndGameOverWrapBothWays()
         {
@@ -164,7 +164,7 @@ namespace BadCaterpillar.Tests
                 .Run();
         }
 
-        // Level end, job 8: the bonus bands, the grade and the rank.
+        // Level end: the bonus bands, the grade and the rank.
         [Fact]
         public void Level_SetGradeAddsTheBandBonusesAndGradesStrictly()
         {
@@ -248,7 +248,7 @@ namespace BadCaterpillar.Tests
             });
         }
 
-        // Blocks, job 8: shots step a block's health down, and a killed piece leaves a full block.
+        // Blocks: shots step a block's health down, and a killed piece leaves a full block.
         [Fact]
         public void Shot_HitsABlockUpToItsRightEdge()
         {
@@ -305,7 +305,7 @@ namespace BadCaterpillar.Tests
             });
         }
 
-        // Items, jobs 8 and 13.
+        // Items.
         [Fact]
         public void Item_PickupsGiveTheirEffectsAndRumble()
         {
@@ -351,7 +351,7 @@ namespace BadCaterpillar.Tests
             });
         }
 
-        // The ship, jobs 8 and 10.
+        // The ship.
         [Fact]
         public void Player_DeathCostsALifeRefreshesBlocksRespawnsCentredAndTheLastLifeEndsTheGame()
         {
@@ -398,7 +398,7 @@ namespace BadCaterpillar.Tests
             });
         }
 
-        // Enemies, job 8.
+        // Enemies.
         [Fact]
         public void Enemy_RollyPollyRollsTheWayItFacesForOneToTwoSeconds()
         {
@@ -438,7 +438,7 @@ namespace BadCaterpillar.Tests
             });
         }
 
-        // Sound, job 14: every cue that the code names is in the sound bank.
+        // Sound: every cue that the code names is in the sound bank.
         [Fact]
         public void Audio_EveryCueTheCodeNamesPlays()
         {

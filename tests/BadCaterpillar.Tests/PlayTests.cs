@@ -8,9 +8,9 @@ using Xunit;
 
 namespace BadCaterpillar.Tests
 {
-    /// <summary>One short test for each job in JOBS.md, played through Game1 with the keyboard.</summary>
+    /// <summary>One short test for each thing the game does, played through Game1 with the keyboard.</summary>
     [Collection("Game1")]
-    public class JobTests
+    public class PlayTests
     {
         internal static Music MusicOf(Game1 game)
         {
@@ -31,7 +31,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job1_SplashIntroAndTitlePassByTheirTimers()
+        public void SplashIntroAndTitlePassByTheirTimers()
         {
             new GameScript()
                 .Until(() => Program.CurrentGameMode == Game1.GameMode.IntroEnemies)
@@ -43,7 +43,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job2_TitlePicksDeviceLoadsOptionsAndScoresAndShowsMenu()
+        public void TitlePicksDeviceLoadsOptionsAndScoresAndShowsMenu()
         {
             new GameScript()
                 .Press(Keys.Enter, Keys.Enter)
@@ -61,7 +61,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job3_MainMenuWrapsOpensRowsAndExitEndsTheProgram()
+        public void MainMenuWrapsOpensRowsAndExitEndsTheProgram()
         {
             new GameScript()
                 .ToMainMenu()
@@ -79,7 +79,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job4_OptionsStepClampToggleAndLeavingSavesThreeLines()
+        public void OptionsStepClampToggleAndLeavingSavesThreeLines()
         {
             GameScript script = new GameScript();
             script.ToMainMenu()
@@ -100,7 +100,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job5_HighScoresShowsTheTenSeededRowsOnAFirstRun()
+        public void HighScoresShowsTheTenSeededRowsOnAFirstRun()
         {
             new GameScript()
                 .ToMainMenu()
@@ -119,7 +119,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job6_CreditsAndOtherGamesPagesWrapAndBackReturns()
+        public void CreditsAndOtherGamesPagesWrapAndBackReturns()
         {
             GameScript script = new GameScript();
             script.ToMainMenu()
@@ -137,7 +137,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job7_ShipSelectWrapsTrialAllowsShipOneAndTheQuoteStartsLevelOne()
+        public void ShipSelectWrapsTrialAllowsShipOneAndTheQuoteStartsLevelOne()
         {
             new GameScript()
                 .ToMainMenu()
@@ -164,7 +164,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job8_PlayALevelMoveFireBombAndTheLastPieceEndsTheLevel()
+        public void PlayALevelMoveFireBombAndTheLastPieceEndsTheLevel()
         {
             float startX = 0;
             new GameScript()
@@ -199,7 +199,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job9_PauseResumesOrQuitsToTheMenuWithTheTitleSong()
+        public void PauseResumesOrQuitsToTheMenuWithTheTitleSong()
         {
             new GameScript()
                 .ToMainMenu()
@@ -219,7 +219,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job10_GameOverShowsStatsAndNewGameRestartsButTrialSavesNoScore()
+        public void GameOverShowsStatsAndNewGameRestartsButTrialSavesNoScore()
         {
             GameScript script = new GameScript();
             script.ToMainMenu()
@@ -248,7 +248,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job11_TrialLevelTenShowsUpsellAndXBuysOnlyForASignedInGamerWhoMay()
+        public void TrialLevelTenShowsUpsellAndXBuysOnlyForASignedInGamerWhoMay()
         {
             try
             {
@@ -291,7 +291,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job12_PromoCodeScreenForASignedInGamerElseTheSignInError()
+        public void PromoCodeScreenForASignedInGamerElseTheSignInError()
         {
             GameScript.FullVersion(() => new GameScript()
                 .ToMainMenu()
@@ -310,7 +310,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job13_RumblePulsesOnMenuStepsStopsWhenItsTimeRunsOutAndOffCutsIt()
+        public void RumblePulsesOnMenuStepsStopsWhenItsTimeRunsOutAndOffCutsIt()
         {
             new GameScript()
                 .ToMainMenu()
@@ -326,7 +326,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job14_TitleSongOnMenusLevelSongInPlayAndVolumeOptionsSetTheMixer()
+        public void TitleSongOnMenusLevelSongInPlayAndVolumeOptionsSetTheMixer()
         {
             GameScript script = new GameScript();
             script.ToMainMenu()
@@ -352,7 +352,7 @@ namespace BadCaterpillar.Tests
         }
 
         [Fact]
-        public void Job15_StorageAndControllerDisconnectsAreShownAndPausePlay()
+        public void StorageAndControllerDisconnectsAreShownAndPausePlay()
         {
             GameScript script = new GameScript();
             script.ToMainMenu()

@@ -256,7 +256,7 @@ namespace BadCaterpillar
             IsFixedTimeStep = true;
             // Fixed step of 1/60 s. Program.ElapsedTime is therefore normally about 0.0167, and
             // all timers and speeds here are per-second values scaled by it.
-            TargetElapsedTime = TimeSpan.FromSeconds(0.01666666666666666666666666666667);
+            TargetElapsedTime = TimeSpan.FromSeconds(1.0 / 60.0);
 
             Program.Random = new System.Random();
             currentMusic = new Music(Content);
